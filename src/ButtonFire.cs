@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonFire : MonoBehaviour{
+	public int numRounds;
+	
+	public void Initialize( int magSize ){
+		numRounds = magSize;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InputGameplay : MonoBehaviour{
+	public bool isInControl;
+	public ButtonFire buttonFire;
+	public int numArtyCall;
+}

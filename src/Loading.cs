@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Loading : MonoBehaviour{
+	public void OnActivate(){
+		GetComponent<SpriteRenderer>().enabled = true;
+	}
+}

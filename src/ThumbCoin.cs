@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThumbCoin : MonoBehaviour{
+	// 1 when the coin perk is owned: gold is then collected by itself.
+	public int isObtained;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThumbGun : MonoBehaviour{
+	public float damage;
+	public int magSize;
+}

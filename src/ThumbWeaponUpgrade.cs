@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ThumbWeaponUpgrade : MonoBehaviour{
+	public List<Transform> thumbsSec;
+}

@@ -1,0 +1,7 @@
+// Stand-in for the mobile ads SDK's AdRequest: the client interfaces name it, nothing calls it.
+namespace GoogleMobileAds.Api
+{
+	public class AdRequest
+	{
+	}
+}
