@@ -480,10 +480,8 @@ public class ManagerGameplay : MonoBehaviour {
 								bt.GetComponent<BloodTrail>().tLength = 0.5f;
 								bt.GetComponent<BloodTrail>().scaleOriginal = 0.8f;
 								bt.GetComponent<BloodTrail>().scaleFinal = 1.2f;
-								// With piercing, zHit stays null, so this parenting and the
-								// critical label are never reached on that path.
-								if (zHit!=null) {
-									bt.parent = zHit.transform;
+								if (z!=null) {
+									bt.parent = z.transform;
 									if (isCritical == 1f){
 										Transform lb = Instantiate(mGeneral.mLevelup.labelPref) as Transform;
 										lb.GetComponent<Label>().Initialize("Critical",(int)(Screen.width * 0.03f), (int)(Screen.width * 0.03f));
