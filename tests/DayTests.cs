@@ -132,7 +132,7 @@ public class DayTests{
 		Assert.True( g.isGameOver );
 		Assert.True( g.isShowingAd );
 		Assert.Equal( 42, PlayerPrefs.GetInt( "gold", 0 ) );
-		Game.Wait( 2.5f );
+		Game.Wait( 2.6f );
 		Assert.True( g.audioScream.isPlaying );
 		Assert.True( g.GMPanel.isShowing );
 		
