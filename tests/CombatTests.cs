@@ -107,7 +107,10 @@ public class CombatTests{
 		Assert.True( torso != null );
 		Assert.Equal( 6, g.numFlyingBody );
 		Assert.True( head.position.y > 0.2f );
-		Game.Wait( 3f );
+		// The fallen zombie fades out over the last fifth of its 3 s, then goes.
+		Game.Wait( 2.6f );
+		Assert.InRange( faller.bodyParts[0].GetComponent<SpriteRenderer>().color.a, 0.5f, 0.9f );
+		Game.Wait( 0.4f );
 		Assert.True( faller == null );
 		Assert.Equal( 3, g.mGeneral.kill );
 	}

@@ -73,6 +73,8 @@ public class DayTests{
 		Zombie bomb = g.zombieList.Last();
 		Assert.True( bomb.isCarryingBomb );
 		Assert.InRange( bomb.speed, 0.28f * 1.4f, 0.84f );
+		Game.Wait( 0.3f );
+		Assert.True( Game.Count( "smokePref(Clone)" ) > 0 );
 		bomb.transform.position = new Vector3( 6.5f, 0f, 0f );
 		Game.Wait( 0.02f );
 		Assert.InRange( 100f - g.barrier.hp, 20f, 30f );
