@@ -187,6 +187,7 @@ public class ManagerGameplay : MonoBehaviour {
 			for (int i=0;i<zombieList.Count;i++){
 				if (zombieList[i]==null){
 					zombieList.RemoveAt(i);
+					i--;
 				}
 				else if (zombieList[i].transform.position.x > 10f ){
 					//Game over
@@ -194,6 +195,7 @@ public class ManagerGameplay : MonoBehaviour {
 					zombieList.RemoveAt(i);
 					OnGameOver();
 					ShowAd();
+					break;
 				}
 				
 			}

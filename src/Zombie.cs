@@ -219,8 +219,9 @@ public class Zombie : MonoBehaviour {
 				}
 			}
 			
-			// A bomb carrier has a 10% chance to explode on any hit, dead or alive.
-			if( isCarryingBomb && Random.Range( 0f, 1f ) < 0.1f ){
+			// A bomb carrier has a 10% chance to explode on any hit, dead or alive, unless this hit
+			// has already disintegrated it.
+			if( isCarryingBomb && state != State.disintegrate && Random.Range( 0f, 1f ) < 0.1f ){
 				OnExplode();
 			}
 		}

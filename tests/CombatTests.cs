@@ -137,6 +137,14 @@ public class CombatTests{
 		Game.Place( g, 0, 4f, 0f ).OnShot( 1000f, 1f );
 		Assert.Equal( 7, g.numFlyingBody );
 		
+		// A bomb carrier that a shot disintegrates is gone before its bomb can go off.
+		for( int i = 0; i < 30; i++ ){
+			Zombie carrier = Game.Place( g, 2, -4f, 0f );
+			carrier.isCarryingBomb = true;
+			carrier.OnShot( 1000f, 1f );
+		}
+		Assert.Equal( 0, Game.Count( "explosionPref(Clone)" ) );
+		
 		Zombie bomb = Game.Place( g, 2, -2f, 0f );
 		bomb.isCarryingBomb = true;
 		bomb.hp = 1e6f;

@@ -128,10 +128,22 @@ public class DayTests{
 		ManagerGameplay g = Game.Start( "IsTutorialDone=1" );
 		Game.Wait( 10.1f );
 		g.mGeneral.gold = 42;
-		g.GenerateZombie();
-		g.zombieList.Last().transform.position = new Vector3( 10.5f, 0f, 0f );
+		// A gone zombie's entry skips no one, and two zombies through in one frame end the game once.
+		Object.Destroy( Game.Place( g, 0, 0f, 0f ).gameObject );
 		Game.Wait( 0.02f );
+		g.GenerateZombie();
+		Zombie first = g.zombieList.Last();
+		first.transform.position = new Vector3( 10.5f, 0f, 0f );
+		Game.Place( g, 0, 0f, 1f );
+		Game.Place( g, 0, 10.5f, 1f );
+		int created = 0;
+		System.Action<string> onCreate = adUnit => created++;
+		WP8CallBack.OnCreateAd += onCreate;
+		Game.Wait( 0.02f );
+		WP8CallBack.OnCreateAd -= onCreate;
 		Assert.True( g.isGameOver );
+		Assert.True( first == null );
+		Assert.Equal( 1, created );
 		Assert.True( g.isShowingAd );
 		Assert.Equal( 42, PlayerPrefs.GetInt( "gold", 0 ) );
 		Game.Wait( 2.6f );
