@@ -39,7 +39,7 @@ public class BodyPart : MonoBehaviour{
 			transform.position += new Vector3( velocity.x, velocity.y, 0f ) * Time.deltaTime;
 			transform.eulerAngles += new Vector3( 0f, 0f, spin * Time.deltaTime );
 			if( isBleeding ){
-				mGameplay.GenerateTrail( transform.position, 57.29578f * Mathf.Atan2( velocity.y, velocity.x ) );
+				mGameplay.GenerateTrail( transform.position, Mathf.Rad2Deg * Mathf.Atan2( velocity.y, velocity.x ) );
 			}
 			if( velocity.y < 0f && transform.position.y <= yGround ){
 				transform.position = new Vector3( transform.position.x, yGround, transform.position.z );

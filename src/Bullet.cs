@@ -7,6 +7,6 @@ public class Bullet : MonoBehaviour{
 	public void SetLength( Vector3 end ){
 		Vector3 d = end - transform.position;
 		transform.localScale = new Vector3( Vector2.Distance( transform.position, end ), transform.localScale.y, 1f );
-		transform.eulerAngles = new Vector3( 0f, 0f, 57.29578f * Mathf.Atan2( d.y, d.x ) );
+		transform.eulerAngles = new Vector3( 0f, 0f, Mathf.Rad2Deg * Mathf.Atan2( d.y, d.x ) );
 	}
 }

@@ -466,13 +466,12 @@ public class ManagerGameplay : MonoBehaviour {
 								if (z.shield!=null){
 									z.OnShieldShot(gun.damage+3f*isCritical*gun.damage);
 									Transform ms = Instantiate(metalSplashPref) as Transform;
-									ms.GetComponent<MetalSplash>().Initialize(new Vector3(pOnZombie.x+0.7f, pOnZombie.y, z.transform.position.z-0.2f), 57.29578f * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x));
+									ms.GetComponent<MetalSplash>().Initialize(new Vector3(pOnZombie.x+0.7f, pOnZombie.y, z.transform.position.z-0.2f), Mathf.Rad2Deg * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x));
 
 								}
 								
-								// 57.29578 converts radians to degrees. The angle points back
-								// along the bullet, toward the shooter.
-								float angleBlood = 57.29578f * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x);
+								// The angle points back along the bullet, toward the shooter.
+								float angleBlood = Mathf.Rad2Deg * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x);
 								Transform b = Instantiate(bloodShootPref) as Transform;
 								b.GetComponent<BloodShoot>().Initialize(pOnZombie,angleBlood);
 								Transform bd = Instantiate(bloodDropPref) as Transform;
@@ -515,7 +514,7 @@ public class ManagerGameplay : MonoBehaviour {
 				// takes damage; the body takes none.
 				bullet.GetComponent<Bullet>().SetLength(zHit.transform.position + new Vector3(0.5f,0f,0f)); 
 				Transform ms = Instantiate(metalSplashPref) as Transform;
-				ms.GetComponent<MetalSplash>().Initialize(new Vector3(pOnZombie.x+0.7f, pOnZombie.y, zHit.transform.position.z-0.2f), 57.29578f * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x));
+				ms.GetComponent<MetalSplash>().Initialize(new Vector3(pOnZombie.x+0.7f, pOnZombie.y, zHit.transform.position.z-0.2f), Mathf.Rad2Deg * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x));
 									
 			}
 			else {
@@ -527,7 +526,7 @@ public class ManagerGameplay : MonoBehaviour {
 				else {
 					zHit.OnShot(gun.damage+3f*isCritical*gun.damage, isCritical);	
 				}
-				float angleBlood = 57.29578f * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x);
+				float angleBlood = Mathf.Rad2Deg * Mathf.Atan2(pStart.y - pEnd.y, pStart.x - pEnd.x);
 				Transform b = Instantiate(bloodShootPref) as Transform;
 				b.GetComponent<BloodShoot>().Initialize(pOnZombie,angleBlood);
 				Transform bd = Instantiate(bloodDropPref) as Transform;
@@ -564,7 +563,7 @@ public class ManagerGameplay : MonoBehaviour {
 				}
 				Transform m = Instantiate(bulletInGroundPref) as Transform;
 				m.position = new Vector3(pEnd.x,pEnd.y,-0.1f);
-				m.eulerAngles = new Vector3( 0f , 0f, Mathf.Atan2(pEnd.y - pStart.y, pEnd.x - pStart.x)*180f/3.1415927f);
+				m.eulerAngles = new Vector3( 0f , 0f, Mathf.Atan2(pEnd.y - pStart.y, pEnd.x - pStart.x)*180f/Mathf.PI);
 			}
 		}
 		
