@@ -142,8 +142,7 @@ public class ManagerGameplay : MonoBehaviour {
 	void Start(){
 		
 		
-		int iTu = PlayerPrefs.GetInt("IsTutorialDone",0);
-		if (iTu == 1 ) {
+		if (PlayerPrefs.GetInt("IsTutorialDone",0) == 1 ) {
 			isInTutorial = false;
 			
 			isGameStarting = true;
@@ -312,7 +311,7 @@ public class ManagerGameplay : MonoBehaviour {
 	
 	public void GenerateArtyFire(int numDrop){
 		for (int i=0;i<numDrop;i++){
-			Transform pref = Instantiate(artyFallPref) as Transform;
+			Instantiate(artyFallPref);
 		}
 	}
 	
@@ -583,7 +582,7 @@ public class ManagerGameplay : MonoBehaviour {
 			// Fades the mask in over lengthGameOver seconds, which is 2 by default.
 			float alpha = Mathf.Lerp (0f, 1f, (Time.time - t0GameOver)/lengthGameOver);
 			GUI.color = new Color(1f,1f,1f,alpha);
-			GUI.Label(new Rect(0f, 0f ,(float) Screen.width, (float)Screen.height), string.Empty, styleMask);
+			GUI.Label(new Rect(0f, 0f ,Screen.width, Screen.height), string.Empty, styleMask);
 		}
 		if (isGameStarting){
 			GUI.depth = 2;
@@ -594,13 +593,13 @@ public class ManagerGameplay : MonoBehaviour {
 				alpha = Mathf.Lerp (1f, 0f, (Time.time - t0GameStarting-(lengthGameStart*0.8f))/(lengthGameStart*0.2f));
 			}
 			GUI.color = new Color(1f,1f,1f,alpha);
-			GUI.Label(new Rect(0f, 0f ,(float) Screen.width, (float)Screen.height), string.Empty, styleMask);
+			GUI.Label(new Rect(0f, 0f ,Screen.width, Screen.height), string.Empty, styleMask);
 			// styleTip's size is changed between the two labels, so the title and the tip share
 			// one style.
 			styleTip.fontSize = (int)(90 * Screen.width/1366f);
 			GUI.Label(new Rect(Screen.width*0.1f, Screen.height*0.2f, Screen.width*0.8f, Screen.height*0.4f), "Day " +mGeneral.day.ToString()+ " Starting... " + ((int)(lengthGameStart - (Time.time - t0GameStarting))).ToString(), styleTip);
 			styleTip.fontSize = (int)(36 * Screen.width/1366f);
-			GUI.Label(new Rect(Screen.width*0.1f, Screen.height*0.5f, Screen.width*0.8f, Screen.height*0.4f), "Tips:\n"+tips[tipNum].ToString(), styleTip);
+			GUI.Label(new Rect(Screen.width*0.1f, Screen.height*0.5f, Screen.width*0.8f, Screen.height*0.4f), "Tips:\n"+tips[tipNum], styleTip);
 		
 		}
 	}
