@@ -117,8 +117,8 @@ public class Zombie : MonoBehaviour {
 				foreach( Transform part in bodyParts ){
 					if( part != null ){
 						BodyPart g = part.GetComponent<BodyPart>();
-						float time = Mathf.Sin( ( Time.time - t0Die - dieLength * 0.8f ) / ( dieLength * 0.2f ) * Mathf.PI / 2f + Mathf.PI / 2f );
-						g.sr.color = new Color( g.sr.color.r, g.sr.color.g, g.sr.color.b, time );
+						float alpha = Mathf.Sin( ( Time.time - t0Die - dieLength * 0.8f ) / ( dieLength * 0.2f ) * Mathf.PI / 2f + Mathf.PI / 2f );
+						g.sr.color = new Color( g.sr.color.r, g.sr.color.g, g.sr.color.b, alpha );
 					}
 				}
 			}
@@ -275,9 +275,9 @@ public class Zombie : MonoBehaviour {
 	}
 	
 	public void OnHeadBlownOff(){
-		// Index 5 is the head in PartName order; the list must keep that order.
-		bodyParts[5].parent = null;
-		bodyParts[5].GetComponent<BodyPart>().OnFly(
+		// bodyParts must keep PartName order.
+		bodyParts[(int)PartName.head].parent = null;
+		bodyParts[(int)PartName.head].GetComponent<BodyPart>().OnFly(
   		Random.Range( 3f, 5f ) ,
 			Random.Range( 120f, 160f ), 
 			Random.Range( 280f, 580f ), 
@@ -351,8 +351,8 @@ public class Zombie : MonoBehaviour {
 			
 		}
 		
-		// Index 0 is the torso; it is launched again with a tighter, near-vertical spread.
-		bodyParts[0].GetComponent<BodyPart>().OnFly(
+		// The torso is launched again with a tighter, near-vertical spread.
+		bodyParts[(int)PartName.torso].GetComponent<BodyPart>().OnFly(
 			Random.Range( 2f, 3f ) ,
 			Random.Range( 60f, 120f ), 
 			Random.Range( -80f, 80f ), 
@@ -366,8 +366,8 @@ public class Zombie : MonoBehaviour {
 		
 				
 		smoke.position = new Vector3 (
-			bodyParts[0].position.x - 0.4f, 
-			bodyParts[0].position.y + 0.3f,
+			bodyParts[(int)PartName.torso].position.x - 0.4f, 
+			bodyParts[(int)PartName.torso].position.y + 0.3f,
 			transform.position.z - 0.1f
 		);
 	}
